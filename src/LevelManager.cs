@@ -61,6 +61,8 @@ public class LevelManager : SingletonType<LevelManager>
 		for (int i = 0; i < cars.Count; i++) {
 			cars [i].way = null;
 		}
+
+		levelState = LevelState.Playing;
 	}
 
 	public List<CarBehaviour> idleCars {

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GunHanddle : SingletonType<GunHanddle>
+{
+	public GameObject[] guns;
+
+	public GameObject CurrentGun {
+		get {
+			return guns [GunList.SelectedGunId];
+		}
+	}
+}
