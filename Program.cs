@@ -16,9 +16,9 @@ public static class Program
 		SceneManager.build = Build;
 		LevelLoader.Load (1);
 
-		GamePlayUI ui = SingletonType<GamePlayUI>.Instance;
+		GamePlayUI ui = GamePlayUI.Instance;
 		string shown = "";
-		while (SingletonType<LevelManager>.Instance.levelTime > 0) {
+		while (LevelManager.Instance.levelTime > 0) {
 			Engine.Frame (0.1f);
 			if (ui.timeText.text != shown)
 				Console.WriteLine ((shown = ui.timeText.text) + ui.scoreText.text + ui.moneyText.text);

@@ -21,7 +21,7 @@ public class CarWay : MonoBehaviour
 
 	public void ReInit ()
 	{
-		cars = SingletonType<LevelManager>.Instance.cars.FindAll (c => c.way == this);
+		cars = LevelManager.Instance.cars.FindAll (c => c.way == this);
 		cars.Sort ((a, b) => a.distanceFromStart.CompareTo (b.distanceFromStart));
 	}
 }

@@ -96,10 +96,10 @@ public class GamePlayUI : SingletonType<GamePlayUI>
 
 	void Update ()
 	{
-		timeText.text = " Time : " + UtilityMethods.ToInt (SingletonType<LevelManager>.Instance.levelTime);
+		timeText.text = " Time : " + UtilityMethods.ToInt (LevelManager.Instance.levelTime);
 
-		scoreText.text = " Score : " + SingletonType<LevelManager>.Instance.levelScore;
-		moneyText.text = " Money : " + SingletonType<LevelManager>.Instance.levelMoney;
+		scoreText.text = " Score : " + LevelManager.Instance.levelScore;
+		moneyText.text = " Money : " + LevelManager.Instance.levelMoney;
 	}
 
 	public void SetPause (bool val)
@@ -165,9 +165,9 @@ public class GamePlayUI : SingletonType<GamePlayUI>
 
 	public void ShowResult ()
 	{
-		resultDestroyed.text = UtilityMethods.Int2StringSorted (SingletonType<LevelManager>.Instance.levelCarsDestroyed);
-		resultScore.text = UtilityMethods.Int2StringSorted (SingletonType<LevelManager>.Instance.levelScore);
-		resultMoney.text = UtilityMethods.Int2StringSorted (SingletonType<LevelManager>.Instance.levelMoney) + " $";
+		resultDestroyed.text = UtilityMethods.Int2StringSorted (LevelManager.Instance.levelCarsDestroyed);
+		resultScore.text = UtilityMethods.Int2StringSorted (LevelManager.Instance.levelScore);
+		resultMoney.text = UtilityMethods.Int2StringSorted (LevelManager.Instance.levelMoney) + " $";
 
 		PanelManager.Inst.OpenPanel (resultPanel, false);
 	}

@@ -15,7 +15,7 @@ public class LevelManager : SingletonType<LevelManager>
 
 		// Every state change hides the current gun.
 		private set {
-			SingletonType<GunHanddle>.Instance.CurrentGun.SetActive (false);
+			GunHanddle.Instance.CurrentGun.SetActive (false);
 
 			mLevelState = value;
 		}
@@ -98,11 +98,11 @@ public class LevelManager : SingletonType<LevelManager>
 				if (idleCars.Count > 0) {
 					c = GetRandomIdleCar ();
 				} else {
-					c = SingletonType<CarList>.Instance.GetRandomPrefab ();
+					c = CarList.Instance.GetRandomPrefab ();
 					string n = c.name;
 					c = Instantiate (c, c.transform.position, c.transform.rotation);
 					c.name = n;
-					c.transform.parent = SingletonType<CarList>.Instance.transform;
+					c.transform.parent = CarList.Instance.transform;
 					cars.Add (c);
 				}
 
@@ -144,8 +144,8 @@ public class LevelManager : SingletonType<LevelManager>
 				MyData.Destroyed += levelCarsDestroyed;
 				MyData.TimePlayed (Time.timeSinceLevelLoad);
 
-				SingletonType<GamePlayUI>.Instance.SetPause (true);
-				SingletonType<GamePlayUI>.Instance.ShowResult ();
+				GamePlayUI.Instance.SetPause (true);
+				GamePlayUI.Instance.ShowResult ();
 			}
 		}
 	}

@@ -5,7 +5,7 @@ using Xunit;
 // One class: the engine's state is static.
 public class LevelTests
 {
-	static LevelManager level => SingletonType<LevelManager>.Instance;
+	static LevelManager level => LevelManager.Instance;
 
 	static GamePlayUI Level (float seconds = 30)
 	{
@@ -13,7 +13,7 @@ public class LevelTests
 		SceneManager.build = Program.Build;
 		LevelLoader.Load (1);
 		Frames (1);
-		return SingletonType<GamePlayUI>.Instance;
+		return GamePlayUI.Instance;
 	}
 
 	static void Frames (int n, System.Func<bool> until = null)
@@ -39,7 +39,7 @@ public class LevelTests
 		level.levelScore = 1234567;
 		level.levelMoney = 2500;
 		level.levelCarsDestroyed = 3;
-		GameObject gun = SingletonType<GunHanddle>.Instance.CurrentGun;
+		GameObject gun = GunHanddle.Instance.CurrentGun;
 		gun.SetActive (true);
 		Frames (20);
 		Assert.Equal (new [] { "3", "1,234,567", "2,500 $" }, new [] { ui.resultDestroyed.text, ui.resultScore.text, ui.resultMoney.text });
@@ -54,10 +54,10 @@ public class LevelTests
 	{
 		PlayerPrefs.DeleteAll ();
 		Level ();
-		Assert.False (SingletonType<GunHanddle>.Instance.guns [0].activeSelf);
+		Assert.False (GunHanddle.Instance.guns [0].activeSelf);
 		GunList.SelectedGunId = 1;
 		Level ();
-		Assert.Equal (new [] { true, false }, System.Array.ConvertAll (SingletonType<GunHanddle>.Instance.guns, g => g.activeSelf));
+		Assert.Equal (new [] { true, false }, System.Array.ConvertAll (GunHanddle.Instance.guns, g => g.activeSelf));
 	}
 
 	[Fact]
