@@ -126,9 +126,8 @@ public class GamePlayUI : SingletonType<GamePlayUI>
 	public void ShowNewScore (Vector3 deadPos, int score, int money)
 	{
 		// Zero or negative amounts leave their line empty.
-		string endStr = "";
-		newScore.text = score > 0 ? "+ " + score + endStr : "";
-		newMoney.text = money > 0 ? "+ " + money + " $" + endStr : "";
+		newScore.text = score > 0 ? "+ " + score : "";
+		newMoney.text = money > 0 ? "+ " + money + " $" : "";
 
 
 		// A new kill cancels the previous follow coroutine so only one moves the popup.
